@@ -19,9 +19,10 @@ namespace MyMedicineShared
         /// </summary>
         static readonly HttpClient client = new HttpClient();
         /// <summary>
-        /// Every route below is appended to this base, which must keep its trailing slash.
+        /// Every route below is appended to this base, which must keep its trailing slash. The
+        /// setting MEDICINE_API_URL replaces it; it is read on each call.
         /// </summary>
-        static readonly string BASE_URL = "https://medicine-api.example/api/";
+        static string BASE_URL => Environment.GetEnvironmentVariable("MEDICINE_API_URL") ?? "https://medicine-api.example/api/";
 
         #region Doctor
 

@@ -5,6 +5,7 @@ using MyMedicineApp.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 namespace MyMedicineApp
 {
     public partial class App : Application

@@ -12,6 +12,10 @@ namespace MyMedicineShared.Models
 
     public abstract class UserModel : IUnique
     {
+        public string FirstName { get; set; }
+        public string MiddleName { get; set; }
+        public string LastName { get; set; }
+
         /// <summary>
         /// Email is required for every user type, and it is the key the email-based lookups use.
         /// </summary>

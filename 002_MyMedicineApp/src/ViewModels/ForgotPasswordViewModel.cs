@@ -46,7 +46,7 @@ namespace MyMedicineApp.ViewModels
             ErrorMessage.Value = string.Empty;
             // Trimming happens before validation, so an address made only of spaces fails the
             // not-empty rule.
-            EmailAddress.Value = EmailAddress.Value.Trim();
+            EmailAddress.Value = EmailAddress.Value?.Trim();
 
             return EmailAddress.Validate();
         }

@@ -69,7 +69,7 @@ namespace MyMedicineApp.ViewModels
             // Clears any earlier error before the new attempt.
             ErrorMessage.Value = string.Empty;
             // Trimming happens before validation and before the value is sent to the server.
-            EmailAddress.Value = EmailAddress.Value.Trim();
+            EmailAddress.Value = EmailAddress.Value?.Trim();
 
             // The non-short-circuit & runs both validations, so both fields record their errors in
             // one pass.

@@ -1,5 +1,5 @@
 using MyMedicineApp.Models;
-using MyMedicineApp.Models.Audio;
+using static MyMedicineApp.Models.Audio;
 using MyMedicineApp.ViewModels;
 using System;
 using Xamarin.Forms;

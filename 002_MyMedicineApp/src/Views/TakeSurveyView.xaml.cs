@@ -145,7 +145,7 @@ namespace MyMedicineApp.Views
                     CreateMultipleChoice(possibleAnswerModel);
                     break;
 
-                case SharedEnumerations.QuestionType.Dropdown:
+                case SharedEnumerations.QuestionType.DropDown:
                     CreateDropDown(possibleAnswerModel);
                     break;
 
