@@ -113,6 +113,7 @@ namespace Xamarin.Forms.Platform.Android
                         break;
                     case "pinch":
                         Pinch(view, argument == "out" ? 1.25 : 0.8);
+                        Console.WriteLine(view is Label pinched ? $"text size of {number}: {pinched.FontSize}" : string.Empty);
                         break;
                     default:
                         Console.WriteLine($"can't {words[0]} view {number}");
@@ -143,8 +144,9 @@ namespace Xamarin.Forms.Platform.Android
 
         internal static string TextOf(Label label)
         {
+            // A highlighted span, such as the sentence being read aloud, shows in brackets.
             return label.FormattedText != null
-                ? string.Concat(label.FormattedText.Spans.Select(s => s.Text))
+                ? string.Concat(label.FormattedText.Spans.Select(s => s.BackgroundColor == Color.Yellow ? "[" + s.Text + "]" : s.Text))
                 : label.Text;
         }
 
@@ -287,7 +289,7 @@ namespace Xamarin.Forms.Platform.Android
             switch (view)
             {
                 case Label label:
-                    return "label: " + TextOf(label) + (tappable ? " (tappable)" : string.Empty) + (tappable ? disabled : string.Empty);
+                    return "label: " + TextOf(label)?.TrimEnd() + (tappable ? " (tappable)" : string.Empty) + (tappable ? disabled : string.Empty);
                 case Entry entry:
                     var text = entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text;
                     return $"entry [{entry.Placeholder}]: {text}";
@@ -300,7 +302,9 @@ namespace Xamarin.Forms.Platform.Android
                 case ProgressBar progressBar:
                     return FormattableString.Invariant($"progress: {progressBar.Progress:P0}");
                 default:
-                    return tappable ? "tappable" + disabled : null;
+                    // A chosen option is shown highlighted on a phone.
+                    var highlighted = view.BackgroundColor == Color.Yellow ? " (highlighted)" : string.Empty;
+                    return tappable ? "tappable" + highlighted + disabled : null;
             }
         }
     }

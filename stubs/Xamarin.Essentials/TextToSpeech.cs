@@ -15,6 +15,11 @@ namespace Xamarin.Essentials
 
         public static async Task SpeakAsync(string text, SpeechOptions options, CancellationToken cancelToken = default)
         {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                throw new ArgumentNullException(nameof(text), "There is no text to speak.");
+            }
+
             cancelToken.ThrowIfCancellationRequested();
             Console.WriteLine("speaking: " + text);
             var words = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Length;
