@@ -1,0 +1,133 @@
+using System;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace MyMedicine.Tests
+{
+    /// <summary>
+    /// The messages and branches that the app's jobs rest on.
+    /// </summary>
+    public class AppBranchTests
+    {
+        private static readonly string NewLine = Environment.NewLine;
+
+        [Fact]
+        public async Task LogIn_ShowsAMessageForEachMistake()
+        {
+            var patient = await Backend.Patient();
+            var phone = Phone.Start();
+
+            Assert.Contains("label: An email address is required." + NewLine + "A password is required.", phone.Tap("button: Log In"));
+            phone.Type("[Email Address]", patient.Email);
+            var screen = phone.Tap("button: Log In");
+            Assert.Contains("A password is required.", screen);
+            Assert.DoesNotContain("An email address is required.", screen);
+            phone.Type("[Password]", "wrong");
+            Assert.Contains("label: Invalid email address or password.", phone.Tap("button: Log In"));
+            phone.Type("[Email Address]", " ");
+            Assert.Contains("label: An email address is required.\n", phone.Tap("button: Log In"));
+
+            phone.Type("[Email Address]", patient.Email);
+            phone.Type("[Password]", "secret1");
+            await Backend.Down(() => Task.FromResult(phone.Tap("button: Log In")));
+            Assert.Contains("label: Failed to connect to the server.", phone.Screen);
+            Assert.StartsWith("== Log In ==", phone.Screen);
+        }
+
+        [Fact]
+        public void ForgotPassword_ShowsAMessageForEachMistake()
+        {
+            var phone = Phone.Start();
+            phone.Tap("Forgot Password?");
+
+            Assert.Contains("label: An email address is required.", phone.Tap("button: Send Email"));
+            phone.Type("[Email Address]", Backend.NewEmail());
+            var screen = phone.Tap("button: Send Email");
+
+            Assert.Contains("label: There was an error in resetting your password. Please try again.", screen);
+            Assert.StartsWith("== Forgot Password ==", screen);
+        }
+
+        [Fact]
+        public async Task ResetPassword_ShowsAMessageForEachMistake()
+        {
+            var patient = await Backend.Patient(firstTime: true);
+            var phone = Phone.Start();
+            phone.LogIn(patient.Email, "secret1");
+
+            Assert.Contains("label: A password is required.", phone.Tap("button: Reset Password"));
+            phone.Type("entry [Password]", "one");
+            Assert.Contains(NewLine + "Please confirm your password.", phone.Tap("button: Reset Password"));
+            phone.Type("entry [Confirm Password]", "two");
+            var screen = phone.Tap("button: Reset Password");
+
+            Assert.Contains("label: The passwords do not match.", screen);
+            Assert.StartsWith("== Reset Password ==", screen);
+            Assert.Equal("secret1", (await MyMedicineShared.SharedAPIRequests.GetPatientByEmail(patient.Email)).Password);
+        }
+
+        [Fact]
+        public async Task TakeSurvey_AsksForMissingAnswers()
+        {
+            var phone = await StartSurvey();
+            phone.Tap("button: Next");
+
+            var screen = phone.Tap("button: Next");
+            Assert.Contains("label: Please select an answer to the question.", screen);
+            Assert.Contains("label: Question 2/4", screen);
+
+            phone.Do($"tap {phone.Number("label: Never") - 1}");
+            screen = phone.Do($"tap {phone.Number("label: Never") - 1}");
+            Assert.DoesNotContain("(highlighted)", screen);
+            Assert.Contains("Please select an answer", phone.Tap("button: Next"));
+
+            phone.Do($"tap {phone.Number("label: Never") - 1}");
+            phone.Tap("button: Next");
+            Assert.Contains("Please select an answer", phone.Tap("button: Next"));
+            phone.Do($"pick {phone.Number("picker")} 0");
+            phone.Tap("button: Next");
+            phone.Type("entry [Enter Your Answer Here]", "   ");
+            screen = phone.Tap("button: Submit");
+
+            Assert.Contains("label: Please enter an answer to the question.", screen);
+            Assert.Contains("label: Question 4/4", screen);
+        }
+
+        [Fact]
+        public async Task TakeSurvey_BackKeepsEachAnswer_AndCancelLeaves()
+        {
+            var phone = await StartSurvey();
+            phone.Do($"slide {phone.Number("slider")} 4");
+            phone.Tap("button: Next");
+            phone.Do($"tap {phone.Number("label: Daily") - 1}");
+            phone.Tap("button: Next");
+            phone.Do($"pick {phone.Number("picker")} 1");
+            phone.Tap("button: Next");
+            phone.Type("entry [Enter Your Answer Here]", "A fall.");
+
+            Assert.Contains("selected: Vitamin D", phone.Tap("button: Back"));
+            phone.Tap("button: Next");
+            Assert.Contains("entry [Enter Your Answer Here]: A fall.", phone.Screen);
+            phone.Tap("button: Back");
+            var screen = phone.Tap("button: Back");
+            Assert.Contains("label: Question 2/4", screen);
+            Assert.Equal(phone.Number("label: Daily") - 1, phone.Number("(highlighted)"));
+            screen = phone.Tap("button: Back");
+            Assert.Contains("slider 0..10: 4", screen);
+            Assert.Contains("button: Cancel", screen);
+
+            Assert.StartsWith("== Select A Survey ==", phone.Tap("button: Cancel"));
+        }
+
+        private static async Task<Phone> StartSurvey()
+        {
+            var patient = await Backend.Patient();
+            await Backend.AssignSurvey(patient);
+            var phone = Phone.Start();
+            phone.LogIn(patient.Email, "secret1");
+            phone.Tap("Take Survey");
+            phone.Tap("button: Start Survey");
+            return phone;
+        }
+    }
+}
