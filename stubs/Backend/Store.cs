@@ -15,7 +15,10 @@ namespace Backend
 
         public static Reply Fail(int status, string error) => new Reply(null, error, status);
 
-        public static Reply NotFound(string what) => Fail(404, what + " was not found.");
+        /// <summary>
+        /// A route whose model is a bool answers false with it, since the client reads it as one.
+        /// </summary>
+        public static Reply NotFound(string what, object model = null) => new Reply(model, what + " was not found.", 404);
     }
 
     public sealed class Store
@@ -371,7 +374,7 @@ namespace Backend
             var patient = this.FindPatient(request.PatientEmail);
             if (doctor == null || patient == null)
             {
-                return Reply.NotFound(doctor == null ? "The doctor" : "The patient");
+                return Reply.NotFound(doctor == null ? "The doctor" : "The patient", false);
             }
 
             var link = (doctor.DoctorId, patient.PatientId);
@@ -383,7 +386,7 @@ namespace Backend
             var patient = this.FindPatient(request.PatientEmail);
             if (patient == null || !this._diseases.ContainsKey(request.DiseaseId))
             {
-                return Reply.NotFound(patient == null ? "The patient" : "The disease");
+                return Reply.NotFound(patient == null ? "The patient" : "The disease", false);
             }
 
             return Reply.Ok(this._patientDiseases.Add((patient.PatientId, request.DiseaseId)));
@@ -393,7 +396,7 @@ namespace Backend
         {
             if (!this._patients.ContainsKey(request.PatientId) || !this._surveys.ContainsKey(request.SurveyId))
             {
-                return Reply.NotFound(this._patients.ContainsKey(request.PatientId) ? "The survey" : "The patient");
+                return Reply.NotFound(this._patients.ContainsKey(request.PatientId) ? "The survey" : "The patient", false);
             }
 
             return Reply.Ok(this._patientSurveys.Add((request.PatientId, request.SurveyId)));

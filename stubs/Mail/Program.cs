@@ -14,11 +14,12 @@ using System.Text;
 var port = int.Parse(args[0]);
 var folder = Directory.CreateDirectory(args[1]).FullName;
 var certificate = MakeCertificate();
-File.WriteAllText(args[2] + ".part", certificate.ExportCertificatePem());
-File.Move(args[2] + ".part", args[2], true);
-
 var listener = new TcpListener(IPAddress.Loopback, port);
 listener.Start();
+
+// The certificate file appears once the server listens, so a starter can wait for it.
+File.WriteAllText(args[2] + ".part", certificate.ExportCertificatePem());
+File.Move(args[2] + ".part", args[2], true);
 Console.WriteLine($"mail stand-in: smtps://127.0.0.1:{port}, messages in {folder}");
 var count = 0;
 while (true)
