@@ -100,6 +100,7 @@ namespace MyMedicine.Tests
             await Backend.Diagnose(patient, "Osteopenia", "A scan every two years.");
             phone.Tap("My Profile");
             phone.Do("back");
+            Phone.Until(() => AppData.PatientModel.TreatmentList.Count > 0);
             Assert.Contains(AppData.PatientModel.TreatmentList, t => t.Description == "A scan every two years.");
         }
 
@@ -231,6 +232,7 @@ namespace MyMedicine.Tests
             var second = await Backend.Diagnose(patient, "Osteopenia", "A scan.");
             phone.Tap("My Profile");
             phone.Do("back");
+            Phone.Until(() => AppData.PatientModel.TreatmentList.Count == 3);
             var lines = phone.Tap("Treatment Options").Split('\n').Select(l => l.Substring(l.IndexOf(' ') + 1)).ToList();
 
             var at = lines.IndexOf("label: " + first.Name);

@@ -116,15 +116,23 @@ namespace MyMedicine.Tests
         /// <summary>
         /// Waits until the text screen shows the text, as a user watching the screen would.
         /// </summary>
-        public string WaitFor(string text, int seconds = 10)
+        public string WaitFor(string text)
         {
-            for (var i = 0; i < seconds * 20 && !this.Screen.Contains(text); i++)
+            Until(() => this.Screen.Contains(text));
+            Assert.Contains(text, this.Screen);
+            return this.Screen;
+        }
+
+        /// <summary>
+        /// Waits up to ten seconds for work the app does without the user waiting on it, such as the
+        /// Main Menu's reload of the patient.
+        /// </summary>
+        public static void Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !condition(); i++)
             {
                 Thread.Sleep(50);
             }
-
-            Assert.Contains(text, this.Screen);
-            return this.Screen;
         }
     }
 
