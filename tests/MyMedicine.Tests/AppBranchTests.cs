@@ -18,7 +18,7 @@ namespace MyMedicine.Tests
             var phone = Phone.Start();
 
             Assert.Contains("label: An email address is required." + NewLine + "A password is required.", phone.Tap("button: Log In"));
-            phone.Type("[Email Address]", patient.Email);
+            Assert.DoesNotContain("An email address is required.", phone.Type("[Email Address]", patient.Email));
             var screen = phone.Tap("button: Log In");
             Assert.Contains("A password is required.", screen);
             Assert.DoesNotContain("An email address is required.", screen);

@@ -250,7 +250,10 @@ namespace MyMedicine.Tests
             Assert.Equal(1, screen.Split('\n').Count(l => l.EndsWith("button: Play Audio")));
             Assert.Contains("Osteoporosis, or porous bone", screen);
 
+            Assert.Contains("label: Life-Stage Group", phone.Tap("label: Prevention"));
+            phone.Tap("label: Prevention");
             screen = phone.Tap("label: Risk Factors");
+            Assert.Contains("label: • Age: The older you are", screen);
             var entry = phone.Ui(() => AppData.GeneralInformation[2] as ExpandableEntryView);
             Assert.Equal(2, screen.Split('\n').Count(l => l.EndsWith("button: Play Audio")));
             Assert.Equal(180, phone.Ui(() => entry.FindByName<Image>("arrowIcon").Rotation));
