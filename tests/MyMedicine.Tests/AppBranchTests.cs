@@ -119,7 +119,10 @@ namespace MyMedicine.Tests
             Assert.StartsWith("== Select A Survey ==", phone.Tap("button: Cancel"));
         }
 
-        private static async Task<Phone> StartSurvey()
+        /// <summary>
+        /// Signs a new patient in and starts the survey of each question type assigned to it.
+        /// </summary>
+        internal static async Task<Phone> StartSurvey()
         {
             var patient = await Backend.Patient();
             await Backend.AssignSurvey(patient);

@@ -141,13 +141,10 @@ namespace MyMedicine.Tests
         [Fact]
         public async Task TakeSurvey_SubmitStoresAnswersAndShowsCompletedSurvey()
         {
-            var patient = await Backend.Patient();
-            await Backend.AssignSurvey(patient);
-            var phone = Phone.Start();
-            phone.LogIn(patient.Email, "secret1");
-            phone.Tap("Take Survey");
+            var phone = await AppBranchTests.StartSurvey();
+            var patient = AppData.PatientModel;
 
-            var screen = phone.Tap("button: Start Survey");
+            var screen = phone.Screen;
             Assert.Contains("label: Question 1/4", screen);
             Assert.Contains("progress: 0 %", screen);
             Assert.Contains("slider 0..10: 8", phone.Do($"slide {phone.Number("slider")} 7.3"));
