@@ -105,11 +105,11 @@ namespace Xamarin.Forms.Platform.Android
                     case "type" when view is InputView input:
                         input.Text = argument;
                         break;
-                    case "pick" when view is Picker picker:
-                        picker.SelectedIndex = int.Parse(argument, CultureInfo.InvariantCulture);
+                    case "pick" when view is Picker picker && int.TryParse(argument, NumberStyles.Integer, CultureInfo.InvariantCulture, out var index):
+                        picker.SelectedIndex = index;
                         break;
-                    case "slide" when view is Slider slider:
-                        slider.Value = double.Parse(argument, CultureInfo.InvariantCulture);
+                    case "slide" when view is Slider slider && double.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out var value):
+                        slider.Value = value;
                         break;
                     case "pinch":
                         Pinch(view, argument == "out" ? 1.25 : 0.8);

@@ -12,6 +12,9 @@ namespace MyMedicineShared.Models
 
     public abstract class UserModel : IUnique
     {
+        /// <summary>
+        /// The user's names, as the profile shows them.
+        /// </summary>
         public string FirstName { get; set; }
         public string MiddleName { get; set; }
         public string LastName { get; set; }
