@@ -76,12 +76,12 @@ namespace MyMedicine.Tests
             Assert.Contains("label: Please select an answer to the question.", screen);
             Assert.Contains("label: Question 2/4", screen);
 
-            phone.Do($"tap {phone.Number("label: Never") - 1}");
-            screen = phone.Do($"tap {phone.Number("label: Never") - 1}");
+            phone.Tap("label: Never");
+            screen = phone.Tap("label: Never");
             Assert.DoesNotContain("(highlighted)", screen);
             Assert.Contains("Please select an answer", phone.Tap("button: Next"));
 
-            phone.Do($"tap {phone.Number("label: Never") - 1}");
+            phone.Tap("label: Never");
             phone.Tap("button: Next");
             Assert.Contains("Please select an answer", phone.Tap("button: Next"));
             phone.Do($"pick {phone.Number("picker")} 0");
@@ -99,7 +99,7 @@ namespace MyMedicine.Tests
             var phone = await StartSurvey();
             phone.Do($"slide {phone.Number("slider")} 4");
             phone.Tap("button: Next");
-            phone.Do($"tap {phone.Number("label: Daily") - 1}");
+            phone.Tap("label: Daily");
             phone.Tap("button: Next");
             phone.Do($"pick {phone.Number("picker")} 1");
             phone.Tap("button: Next");

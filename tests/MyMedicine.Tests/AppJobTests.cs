@@ -149,7 +149,7 @@ namespace MyMedicine.Tests
             Assert.Contains("progress: 0 %", screen);
             Assert.Contains("slider 0..10: 8", phone.Do($"slide {phone.Number("slider")} 7.3"));
             phone.Tap("button: Next");
-            phone.Do($"tap {phone.Number("label: Daily") - 1}");
+            phone.Tap("label: Daily");
             Assert.Contains("progress: 50 %", phone.Tap("button: Next"));
             phone.Do($"pick {phone.Number("picker")} 1");
             phone.Tap("button: Next");
@@ -269,7 +269,7 @@ namespace MyMedicine.Tests
             phone.Tap("General Information");
             phone.Tap("label: What is Bone?");
 
-            var screen = phone.Do($"tap {phone.Number("button: Play Audio")}");
+            var screen = phone.Tap("button: Play Audio");
             Assert.Contains("button: Stop Audio", screen);
             Assert.Contains("button: Play Audio (disabled)", screen);
             Assert.Contains("label: [Osteoporosis, or porous bone,", screen);
