@@ -212,39 +212,43 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             }
 
-            // A touch goes to the nearest view under the finger that takes taps.
-            for (Element element = view; element != null; element = element.Parent)
+            var target = NearestTaking<TapGestureRecognizer>(view);
+            if (target != null && target.IsEnabled)
             {
-                if (element is View target && target.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                foreach (var recognizer in target.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                 {
-                    if (target.IsEnabled)
-                    {
-                        foreach (var recognizer in target.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
-                        {
-                            recognizer.SendTapped(target);
-                        }
-                    }
-
-                    return;
+                    recognizer.SendTapped(target);
                 }
             }
         }
 
         private static void Pinch(View view, double scale)
         {
+            var target = NearestTaking<PinchGestureRecognizer>(view);
+            if (target != null)
+            {
+                var controller = (IPinchGestureController)target.GestureRecognizers.OfType<PinchGestureRecognizer>().First();
+                var center = new Point(0.5, 0.5);
+                controller.SendPinchStarted(target, center);
+                controller.SendPinch(target, scale, center);
+                controller.SendPinchEnded(target);
+            }
+        }
+
+        /// <summary>
+        /// A touch goes to the nearest view under the finger that takes that gesture, or to none.
+        /// </summary>
+        private static View NearestTaking<TRecognizer>(View view) where TRecognizer : GestureRecognizer
+        {
             for (Element element = view; element != null; element = element.Parent)
             {
-                var recognizer = (element as View)?.GestureRecognizers.OfType<PinchGestureRecognizer>().FirstOrDefault();
-                if (recognizer != null)
+                if (element is View target && target.GestureRecognizers.OfType<TRecognizer>().Any())
                 {
-                    var controller = (IPinchGestureController)recognizer;
-                    var center = new Point(0.5, 0.5);
-                    controller.SendPinchStarted(element, center);
-                    controller.SendPinch(element, scale, center);
-                    controller.SendPinchEnded(element);
-                    return;
+                    return target;
                 }
             }
+
+            return null;
         }
 
         /// <summary>
