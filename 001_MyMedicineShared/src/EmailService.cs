@@ -29,16 +29,19 @@ namespace MyMedicineShared
             {
                 // Port 465 with the SSL flag set means TLS starts at connect time, not by
                 // STARTTLS.
-                var client = new SmtpClient();
-                // The settings MEDICINE_SMTP_HOST and MEDICINE_SMTP_PORT replace the host and port.
-                client.Connect(Environment.GetEnvironmentVariable("MEDICINE_SMTP_HOST") ?? "smtp.gmail.com",
-                    int.Parse(Environment.GetEnvironmentVariable("MEDICINE_SMTP_PORT") ?? "465"), true);
-                client.Authenticate("YOUR_SMTP_USERNAME", "YOUR_SMTP_PASSWORD");
-                client.Send(message);
-                client.Disconnect(true);
+                using (var client = new SmtpClient())
+                {
+                    // The settings MEDICINE_SMTP_HOST and MEDICINE_SMTP_PORT replace the host and port.
+                    client.Connect(Environment.GetEnvironmentVariable("MEDICINE_SMTP_HOST") ?? "smtp.gmail.com",
+                        int.Parse(Environment.GetEnvironmentVariable("MEDICINE_SMTP_PORT") ?? "465"), true);
+                    client.Authenticate("YOUR_SMTP_USERNAME", "YOUR_SMTP_PASSWORD");
+                    client.Send(message);
+                    client.Disconnect(true);
+                }
             }
             catch (Exception)
             {
+                return false;
             }
 
             return true;

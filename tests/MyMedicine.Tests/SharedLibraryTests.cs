@@ -148,6 +148,17 @@ namespace MyMedicine.Tests
             var message = Backend.Mail(email);
             Assert.Equal("Hello", message.Subject);
             Assert.Contains("<b>results</b>", message.HtmlBody);
+
+            var port = Environment.GetEnvironmentVariable("MEDICINE_SMTP_PORT");
+            Environment.SetEnvironmentVariable("MEDICINE_SMTP_PORT", "9");
+            try
+            {
+                Assert.False(await EmailService.SendEmail("Hello", "<p>Not sent.</p>", email));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MEDICINE_SMTP_PORT", port);
+            }
         }
 
         /// <summary>
