@@ -1,5 +1,8 @@
 using System;
 using System.Threading.Tasks;
+using MyMedicineApp.Models;
+using MyMedicineApp.Views;
+using MyMedicineShared.Models;
 using Xunit;
 
 namespace MyMedicine.Tests
@@ -117,6 +120,28 @@ namespace MyMedicine.Tests
             Assert.Contains("button: Cancel", screen);
 
             Assert.StartsWith("== Select A Survey ==", phone.Tap("button: Cancel"));
+        }
+
+        [Fact]
+        public void RatingAnswer_SnapsAStoredRatingToTheStep()
+        {
+            var phone = Phone.Start();
+            var question = Backend.Question(SharedEnumerations.QuestionType.Rating, "Rate your pain.", restriction: new RestrictonModel { Min = 0, Max = 10, Step = 2 });
+
+            Assert.Equal(8, phone.Ui(() => new RatingAnswerView(question, new PossibleAnswerModel { AnswerText = "7" }).ViewModel.Rating.Value));
+        }
+
+        [Fact]
+        public async Task Audio_CancelWithRequestsPending_LetsTheNextRequestEnd()
+        {
+            var phone = Phone.Start();
+            var pending = phone.Ui(() => new[] { Audio.PlayTextToSpeechAsync("One."), Audio.PlayTextToSpeechAsync("Two.") });
+            phone.Ui(() => { Audio.CancelTextToSpeech(); return true; });
+            await Task.WhenAll(pending);
+
+            await phone.Ui(() => Audio.PlayTextToSpeechAsync("Three."));
+
+            Assert.False(Audio.IsAudioPlaying);
         }
 
         /// <summary>

@@ -27,9 +27,13 @@ namespace MyMedicineApp.Models
             // CancelTextToSpeech stops them all.
             if (IsAudioPlaying)
             {
-                await TextToSpeech.SpeakAsync(text, SpeechOptions, _cancellationTokenSource.Token)
+                var cancellationToken = _cancellationTokenSource.Token;
+                await TextToSpeech.SpeakAsync(text, SpeechOptions, cancellationToken)
                 .ContinueWith(t =>
                 {
+                    // CancelTextToSpeech already counted out a cancelled request.
+                    if (cancellationToken.IsCancellationRequested)
+                        return;
                     QueueSize--;
                     if (QueueSize == 0)
                     {
@@ -42,11 +46,15 @@ namespace MyMedicineApp.Models
                 IsAudioPlaying = true;
                 // Each new run gets a fresh source, because a cancelled source stays cancelled.
                 _cancellationTokenSource = new CancellationTokenSource();
-                await TextToSpeech.SpeakAsync(text, SpeechOptions, _cancellationTokenSource.Token)
+                var cancellationToken = _cancellationTokenSource.Token;
+                await TextToSpeech.SpeakAsync(text, SpeechOptions, cancellationToken)
                 .ContinueWith(t =>
                 {
                     // This runs on the caller's context whether speech finished, faulted or was
-                    // cancelled. The flag clears only when the count reaches zero.
+                    // cancelled. CancelTextToSpeech already counted out a cancelled request, so
+                    // only the others count down; the flag clears when the count reaches zero.
+                    if (cancellationToken.IsCancellationRequested)
+                        return;
                     QueueSize--;
                     if (QueueSize == 0)
                     {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using MyMedicineApp.Models;
 using static MyMedicineApp.Models.Audio;
 using MyMedicineApp.ViewModels;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -38,6 +37,9 @@ namespace MyMedicineApp.Views
         
         private bool _isGenerated;
         private int _angle;
+        // Counts each start of reading aloud, so a loop left over from an earlier start ends
+        // without reading or stopping the current one.
+        private int _playback;
         private string _primaryHexColor = "#139DC9";
         private string _secondaryHexColor = "#FFFFFF";
         private string _headerHexColor = "#122F4D";
@@ -136,14 +138,12 @@ namespace MyMedicineApp.Views
         private double CalculateAnimationDistance()
         {
             // Index 1 is the first section, since index 0 of sectionsStackLayout is always the
-            // Play Audio button declared in the XAML.
-            var title = sectionsStackLayout.Children[1];
+            // Play Audio button declared in the XAML; with no sections the button stands in.
+            var title = sectionsStackLayout.Children[Math.Min(1, sectionsStackLayout.Children.Count - 1)];
             var lastSection = sectionsStackLayout.Children[sectionsStackLayout.Children.Count - 1];
-            var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
-            var density = mainDisplayInfo.Density;
-            // Multiplies layout units by display density. With density 2, last section at Y 400
-            // and first section at Y 60: 400*2 + 60*2*0.5 = 860.
-            return lastSection.Y * density + title.Y * density * .5f;
+            // In layout units, as HeightRequest is. With the last section at Y 400 and the first
+            // section at Y 60: 400 + 60*0.5 = 430.
+            return lastSection.Y + title.Y * .5f;
         }
 
         private void RotateArrow()
@@ -388,13 +388,14 @@ namespace MyMedicineApp.Views
         private async Task PlayAudioAsync()
         {
             AudioPlayingCallback(EntryModel.Id);
+            var playback = ++_playback;
             
             var i = 0;
             while (i < Spans.Count)
             {
                 // The loop keeps running after a stop but skips every span, so no highlight is
                 // left on.
-                if (IsAudioPlaying)
+                if (IsAudioPlaying && playback == _playback)
                 {
                     Spans[i].BackgroundColor = Color.Yellow;
                     await Audio.PlayTextToSpeechAsync(Spans[i].Text);
@@ -405,8 +406,9 @@ namespace MyMedicineApp.Views
             }
             
             // Runs even after a manual stop, so AudioFinishedCallback can fire twice for one
-            // playback.
-            StopAudio();
+            // playback; not once a newer playback has started.
+            if (playback == _playback)
+                StopAudio();
         }
 
         private void StopAudio()

@@ -19,9 +19,11 @@ namespace MyMedicineApp.Views
             ViewModel = new RatingAnswerViewModel(questionModel, possibleAnswerModel);
             BindingContext = ViewModel;
             QuestionModel = questionModel;
-            // Snaps the initial rating and fills the label before user changes are accepted.
-            UpdateUI(ViewModel.Rating.Value);
+            // Set first, so the slider's change from the initial snap is taken as a rating and not
+            // reset to the stored, unsnapped one.
             _isGenerated = true;
+            // Snaps the initial rating and fills the label.
+            UpdateUI(ViewModel.Rating.Value);
         }
 
         private void UpdateUI(double newValue)
@@ -48,9 +50,8 @@ namespace MyMedicineApp.Views
 
         private void Slider_ValueChanged(object sender, ValueChangedEventArgs e)
         {
-            // During InitializeComponent the XAML binds Min and Max, which can fire ValueChanged
-            // before the view model is assigned; until construction finishes, the slider is only
-            // reset to the stored rating.
+            // Setting the BindingContext binds Min and Max, which can move the value and fire
+            // ValueChanged; until the initial snap, the slider is only reset to the stored rating.
             if (_isGenerated)
                 UpdateUI(e.NewValue);
             else
