@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using MyMedicineApp.Models;
 using MyMedicineApp.Views;
+using MyMedicineShared;
 using MyMedicineShared.Models;
 using Xunit;
 
@@ -123,6 +124,47 @@ namespace MyMedicine.Tests
         }
 
         [Fact]
+        public async Task TakeSurvey_AFailedUploadKeepsTheLastQuestionToSubmitAgain()
+        {
+            var phone = await StartSurvey("2", "Never", "Calcium", "Earlier.");
+            var patient = AppData.PatientModel;
+            phone.Tap("button: Next");
+            phone.Tap("label: Daily");
+            phone.Tap("button: Next");
+            phone.Do($"pick {phone.Number("picker")} 0");
+            phone.Tap("button: Next");
+            phone.Type("entry [Enter Your Answer Here]", "Later.");
+
+            await Backend.Failing("addcompletedsurvey", () => Task.FromResult(phone.Tap("button: Submit")));
+            Assert.Contains("label: Question 4/4", phone.Screen);
+            Assert.StartsWith("== Take Survey ==", phone.Screen);
+
+            Assert.Contains("label: Your Answer: Later.", phone.Tap("button: Submit"));
+            Assert.Equal(2, (await SharedAPIRequests.GetPatientById(patient.PatientId)).CompletedSurveyList.Count);
+        }
+
+        [Fact]
+        public async Task Surveys_ThatFailToLoad_OpenOnceTheyLoad()
+        {
+            var patient = await Backend.Patient();
+            await Backend.Complete(patient, await Backend.AssignSurvey(patient), "4", "Never", "Calcium", "No.");
+            var phone = Phone.Start();
+            phone.LogIn(patient.Email, "secret1");
+
+            await Backend.Down(() => Task.FromResult(phone.Tap("Survey History")));
+            await Backend.Down(() => Task.FromResult(phone.Tap("button: View More Details")));
+            Assert.StartsWith("== Survey History ==", phone.Screen);
+            Assert.StartsWith("== Completed Survey ==", phone.Tap("button: View More Details"));
+            phone.Do("back");
+            phone.Do("back");
+
+            await Backend.Down(() => Task.FromResult(phone.Tap("Take Survey")));
+            await Backend.Down(() => Task.FromResult(phone.Tap("button: Start Survey")));
+            Assert.StartsWith("== Select A Survey ==", phone.Screen);
+            Assert.Contains("label: Question 1/4", phone.Tap("button: Start Survey"));
+        }
+
+        [Fact]
         public void RatingAnswer_SnapsAStoredRatingToTheStep()
         {
             var phone = Phone.Start();
@@ -145,12 +187,18 @@ namespace MyMedicine.Tests
         }
 
         /// <summary>
-        /// Signs a new patient in and starts the survey of each question type assigned to it.
+        /// Signs a new patient in and starts the survey of each question type assigned to it, which
+        /// the patient has completed once already with the answers, where any are given.
         /// </summary>
-        internal static async Task<Phone> StartSurvey()
+        internal static async Task<Phone> StartSurvey(params string[] earlierAnswers)
         {
             var patient = await Backend.Patient();
-            await Backend.AssignSurvey(patient);
+            var survey = await Backend.AssignSurvey(patient);
+            if (earlierAnswers.Length > 0)
+            {
+                await Backend.Complete(patient, survey, earlierAnswers);
+            }
+
             var phone = Phone.Start();
             phone.LogIn(patient.Email, "secret1");
             phone.Tap("Take Survey");

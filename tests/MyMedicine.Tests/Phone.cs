@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using MimeKit;
@@ -230,6 +232,43 @@ namespace MyMedicine.Tests
             }
 
             throw new Exception("No mail arrived for " + address);
+        }
+
+        /// <summary>
+        /// Runs the action with the backend failing each request whose route holds the text, and
+        /// sending the others on to it.
+        /// </summary>
+        public static async Task Failing(string route, Func<Task> action)
+        {
+            var url = Environment.GetEnvironmentVariable("MEDICINE_API_URL");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var failing = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/api/";
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(failing);
+            listener.Start();
+            _ = Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = await listener.GetContextAsync();
+                    var path = context.Request.Url.PathAndQuery.Substring("/api/".Length);
+                    context.Response.StatusCode = path.Contains(route) ? 503 : 307;
+                    context.Response.RedirectLocation = url + path;
+                    context.Response.Close();
+                }
+            });
+            Environment.SetEnvironmentVariable("MEDICINE_API_URL", failing);
+            try
+            {
+                await action();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MEDICINE_API_URL", url);
+                listener.Close();
+            }
         }
 
         /// <summary>

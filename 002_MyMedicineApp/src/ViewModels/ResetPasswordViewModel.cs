@@ -47,6 +47,7 @@ namespace MyMedicineApp.ViewModels
                 if (this.Password.Value.Equals(this.ConfirmPassword.Value))
                 {
                     bool isFirstTimeLogin = AppData.PatientModel.IsFirstTimeLogin;
+                    string password = AppData.PatientModel.Password;
                     AppData.PatientModel.Password = this.Password.Value;
                     AppData.PatientModel.IsFirstTimeLogin = false;
                     try
@@ -66,6 +67,9 @@ namespace MyMedicineApp.ViewModels
                     }
                     catch (Exception)
                     {
+                        // The server kept the old password, so the patient does too.
+                        AppData.PatientModel.Password = password;
+                        AppData.PatientModel.IsFirstTimeLogin = isFirstTimeLogin;
                         this.ErrorMessage.Value = "Failed to connect to the server.";
                     }
                 }

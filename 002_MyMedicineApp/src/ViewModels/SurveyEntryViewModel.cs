@@ -50,7 +50,7 @@ namespace MyMedicineApp.ViewModels
                 if (completedSurveyModel != null)
                 {
                     this.CompletedSurveyModel = completedSurveyModel;
-                    AppData.CompletedSurveyModels.Add(completedSurveyModel.Id, completedSurveyModel);
+                    AppData.CompletedSurveyModels[completedSurveyModel.Id] = completedSurveyModel;
                 }
             }
             catch (Exception)
@@ -66,8 +66,12 @@ namespace MyMedicineApp.ViewModels
             {
                 await this.LoadCompletedSurveyAsync();
             }
-            AppData.CompletedSurveyModel = this.CompletedSurveyModel;
-            await this.NavigationService.NavigateToAsync<CompletedSurveyViewModel>();
+            // A survey that still failed to load is not opened; a later tap tries again.
+            if (this.CompletedSurveyModel != null)
+            {
+                AppData.CompletedSurveyModel = this.CompletedSurveyModel;
+                await this.NavigationService.NavigateToAsync<CompletedSurveyViewModel>();
+            }
             this.IsBusy = false;
         }
 

@@ -43,10 +43,10 @@ namespace MyMedicineApp.ViewModels
         }
 
         #region Commands
-        void RedirectToSurveyList()
+        async void RedirectToSurveyList()
         {
-            this.NavigationService.NavigateToAsync<SurveyListViewModel>();
-            this.NavigationService.RemoveLastFromBackStackAsync();
+            await this.NavigationService.NavigateToAsync<SurveyListViewModel>();
+            await this.NavigationService.RemoveLastFromBackStackAsync();
         }
 
         public ICommand RedirectToSurveyListCommand => new Command(() => RedirectToSurveyList());

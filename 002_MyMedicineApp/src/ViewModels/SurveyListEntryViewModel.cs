@@ -48,7 +48,7 @@ namespace MyMedicineApp.ViewModels
                 if (surveyModel != null)
                 {
                     this.SurveyModel = surveyModel;
-                    AppData.SurveyModels.Add(surveyModel.Id, surveyModel);
+                    AppData.SurveyModels[surveyModel.Id] = surveyModel;
                 }
             }
             catch (Exception)
@@ -61,12 +61,17 @@ namespace MyMedicineApp.ViewModels
         private async Task RedirectToTakeSurveyAsync()
         {
             this.IsBusy = true;
-            if (this.SurveyModel == null)
+            // Only the cache holds the full survey; SurveyModel may still be the patient's summary of
+            // it. A survey that still failed to load is not opened, and a later tap tries again.
+            if (!AppData.SurveyModels.ContainsKey(this.SurveyModel.Id))
             {
                 await this.LoadSurveyAsync();
             }
-            AppData.SurveyModel = this.SurveyModel;
-            await this.NavigationService.NavigateToAsync<TakeSurveyViewModel>();
+            if (AppData.SurveyModels.TryGetValue(this.SurveyModel.Id, out SurveyModel surveyModel))
+            {
+                AppData.SurveyModel = surveyModel;
+                await this.NavigationService.NavigateToAsync<TakeSurveyViewModel>();
+            }
             this.IsBusy = false;
         }
 

@@ -59,19 +59,26 @@ namespace MyMedicineApp.ViewModels
                     this.QuestionProgress.Value = "Uploading completed survey...";
                     this.ProgressBar.Value = 1;
 
-                    await this.SubmitCompletedSurveyAsync();
-
-                    try
+                    // The newest completed survey is looked up only once this one is stored and the
+                    // patient reloaded; otherwise the last question stays, to be submitted again.
+                    if (await this.SubmitCompletedSurveyAsync())
                     {
-                        CompletedSurveyModel completedSurveyModel = await SharedAPIRequests.GetCompletedSurveyById(AppData.PatientModel.CompletedSurveyList[AppData.PatientModel.CompletedSurveyList.Count - 1].Id);
-                        if (completedSurveyModel != null)
+                        try
                         {
-                            AppData.CompletedSurveyModel = completedSurveyModel;
-                            await this.NavigationService.NavigateToAsync<CompletedSurveyViewModel>();
-                            await this.NavigationService.RemoveLastFromBackStackAsync();
+                            CompletedSurveyModel completedSurveyModel = await SharedAPIRequests.GetCompletedSurveyById(AppData.PatientModel.CompletedSurveyList[AppData.PatientModel.CompletedSurveyList.Count - 1].Id);
+                            if (completedSurveyModel != null)
+                            {
+                                AppData.CompletedSurveyModel = completedSurveyModel;
+                                await this.NavigationService.NavigateToAsync<CompletedSurveyViewModel>();
+                                await this.NavigationService.RemoveLastFromBackStackAsync();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            this.UpdateUI();
                         }
                     }
-                    catch (Exception)
+                    else
                     {
                         this.UpdateUI();
                     }
@@ -107,7 +114,7 @@ namespace MyMedicineApp.ViewModels
             this.IsBusy = false;
         }
 
-        private async Task SubmitCompletedSurveyAsync()
+        private async Task<bool> SubmitCompletedSurveyAsync()
         {
             this.IsBusy = true;
             CompletedSurveyModel completedSurveyModel = new CompletedSurveyModel
@@ -129,12 +136,16 @@ namespace MyMedicineApp.ViewModels
 
             try
             {
-                await SharedAPIRequests.AddCompletedSurvey(completedSurveyModel);
-                AppData.PatientModel = await SharedAPIRequests.GetPatientById(AppData.PatientModel.PatientId);
+                if (await SharedAPIRequests.AddCompletedSurvey(completedSurveyModel))
+                {
+                    AppData.PatientModel = await SharedAPIRequests.GetPatientById(AppData.PatientModel.PatientId);
+                    return true;
+                }
             }
             catch (Exception)
             {
             }
+            return false;
         }
 
         private void UpdateUI()
@@ -168,7 +179,11 @@ namespace MyMedicineApp.ViewModels
         #region Commands
         public ICommand NextQuestionCommand => new Command(async () => await NextQuestionAsync());
         public ICommand PreviousQuestionCommand => new Command(async () => await PreviousQuestionAsync());
-        public ICommand SubmitCompletedSurveyCommand => new Command(async () => await SubmitCompletedSurveyAsync());
+        public ICommand SubmitCompletedSurveyCommand => new Command(async () =>
+        {
+            await SubmitCompletedSurveyAsync();
+            this.IsBusy = false;
+        });
         #endregion
     }
 }
