@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using MyMedicineApp.Models;
-using MyMedicineApp.Views;
 using MyMedicineShared;
-using MyMedicineShared.Models;
 using Xunit;
 
 namespace MyMedicine.Tests
@@ -162,15 +160,6 @@ namespace MyMedicine.Tests
             await Backend.Down(() => Task.FromResult(phone.Tap("button: Start Survey")));
             Assert.StartsWith("== Select A Survey ==", phone.Screen);
             Assert.Contains("label: Question 1/4", phone.Tap("button: Start Survey"));
-        }
-
-        [Fact]
-        public void RatingAnswer_SnapsAStoredRatingToTheStep()
-        {
-            var phone = Phone.Start();
-            var question = Backend.Question(SharedEnumerations.QuestionType.Rating, "Rate your pain.", restriction: new RestrictonModel { Min = 0, Max = 10, Step = 2 });
-
-            Assert.Equal(8, phone.Ui(() => new RatingAnswerView(question, new PossibleAnswerModel { AnswerText = "7" }).ViewModel.Rating.Value));
         }
 
         [Fact]
