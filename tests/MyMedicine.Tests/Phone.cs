@@ -259,14 +259,12 @@ namespace MyMedicine.Tests
                     context.Response.Close();
                 }
             });
-            Environment.SetEnvironmentVariable("MEDICINE_API_URL", failing);
             try
             {
-                await action();
+                await WithBaseUrl(failing, action);
             }
             finally
             {
-                Environment.SetEnvironmentVariable("MEDICINE_API_URL", url);
                 listener.Close();
             }
         }
@@ -274,17 +272,22 @@ namespace MyMedicine.Tests
         /// <summary>
         /// Runs the action with the backend out of reach.
         /// </summary>
-        public static async Task Down(Func<Task> action)
+        public static Task Down(Func<Task> action) => WithBaseUrl("http://127.0.0.1:9/api/", action);
+
+        /// <summary>
+        /// Runs the action with the backend's base URL set to the one given, then puts it back.
+        /// </summary>
+        private static async Task WithBaseUrl(string url, Func<Task> action)
         {
-            var url = Environment.GetEnvironmentVariable("MEDICINE_API_URL");
-            Environment.SetEnvironmentVariable("MEDICINE_API_URL", "http://127.0.0.1:9/api/");
+            var backend = Environment.GetEnvironmentVariable("MEDICINE_API_URL");
+            Environment.SetEnvironmentVariable("MEDICINE_API_URL", url);
             try
             {
                 await action();
             }
             finally
             {
-                Environment.SetEnvironmentVariable("MEDICINE_API_URL", url);
+                Environment.SetEnvironmentVariable("MEDICINE_API_URL", backend);
             }
         }
     }
