@@ -6,5 +6,5 @@ set -euo pipefail
 source "$(dirname "$0")/standins.sh"
 dotnet build "$ROOT/MyMedicine.sln" -nologo -v:q >"$RUN_DIR/build.log" 2>&1 || { cat "$RUN_DIR/build.log"; exit 1; }
 start_standins
-dotnet "$ROOT/001_MyMedicineSharedExample/bin/Debug/net10.0/MyMedicineSharedExample.dll"
-dotnet "$ROOT/003_MyMedicineAppDroid/bin/Debug/net10.0/MyMedicineApp.Droid.dll"
+dotnet "$ROOT/MyMedicineSharedExample/bin/Debug/net10.0/MyMedicineSharedExample.dll"
+dotnet "$ROOT/MyMedicineApp.Droid/bin/Debug/net10.0/MyMedicineApp.Droid.dll"
