@@ -23,10 +23,10 @@ namespace MyMedicineApp.Views
         {
             switch (Device.RuntimePlatform)
             {
-                case "Android":
+                case Device.Android:
                     Content.Margin = new Thickness(0, 0, 0, 0);
                     break;
-                case "iOS":
+                case Device.iOS:
                     Content.Margin = new Thickness(0, 30, 0, 0);
                     break;
 

@@ -32,11 +32,11 @@ namespace MyMedicineApp.Views
         {
             switch (Device.RuntimePlatform)
             {
-                case "Android":
+                case Device.Android:
                     this.Content.Margin = new Thickness(0, 0, 0, 0);
                     break;
 
-                case "iOS":
+                case Device.iOS:
                     // Pushes content 30 units down on iOS only; every other platform gets no
                     // margin.
                     this.Content.Margin = new Thickness(0, 30, 0, 0);
