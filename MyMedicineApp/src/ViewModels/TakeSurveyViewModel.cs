@@ -167,7 +167,7 @@ namespace MyMedicineApp.ViewModels
 
         private void UpdateProgressBar()
         {
-            this.ProgressBar.Value = (double)(this.CurrentQuestionIndex) / (double)SurveyModel.Questions.Count;
+            this.ProgressBar.Value = (double)this.CurrentQuestionIndex / SurveyModel.Questions.Count;
         }
 
         private void UpdateQuestionProgress()

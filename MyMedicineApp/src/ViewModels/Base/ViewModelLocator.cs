@@ -72,7 +72,7 @@ namespace MyMedicineApp.ViewModels.Base
                 return;
             }
             var viewModel = _container.Resolve(viewModelType);
-            ((BindableObject)view).BindingContext = viewModel;
+            view.BindingContext = viewModel;
         }
     }
 }
