@@ -23,8 +23,7 @@ namespace MyMedicineApp.Services
                 var mainPage = Application.Current.MainPage as CustomNavigationView;
                 // Count - 2 is the page just below the top, so at least two pages must be on the
                 // stack.
-                var viewModel = mainPage.Navigation.NavigationStack[mainPage.Navigation.NavigationStack.Count - 2].BindingContext;
-                return viewModel as ViewModelBase;
+                return mainPage.Navigation.NavigationStack[mainPage.Navigation.NavigationStack.Count - 2].BindingContext as ViewModelBase;
             }
         }
 
@@ -136,8 +135,7 @@ namespace MyMedicineApp.Services
             var viewName = viewModelType.FullName.Replace("Model", string.Empty);
             var viewModelAssemblyName = viewModelType.GetTypeInfo().Assembly.FullName;
             var viewAssemblyName = string.Format(CultureInfo.InvariantCulture, "{0}, {1}", viewName, viewModelAssemblyName);
-            var viewType = Type.GetType(viewAssemblyName);
-            return viewType;
+            return Type.GetType(viewAssemblyName);
         }
 
         Page CreatePage(Type viewModelType, object parameter)
@@ -149,9 +147,7 @@ namespace MyMedicineApp.Services
                 throw new Exception($"Cannot locate page type for {viewModelType}");
             }
 
-            Page page = Activator.CreateInstance(pageType) as Page;
-
-            return page;
+            return Activator.CreateInstance(pageType) as Page;
         }
     }
 }

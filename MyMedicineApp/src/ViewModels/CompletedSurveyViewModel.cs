@@ -15,11 +15,10 @@ namespace MyMedicineApp.ViewModels
         public CompletedSurveyViewModel()
         {
             this._completedSurveyModel = AppData.CompletedSurveyModel;
-            int id = 0;
 
             this.EntryModel = new EntryModel
             {
-                Id = id,
+                Id = 0,
                 Title = this._completedSurveyModel.Survey.Name,
                 IsExpanded = new ValidatableObject<bool>
                 {

@@ -22,9 +22,7 @@ namespace MyMedicineApp.ViewModels
             {
                 if (this._organizedTreatments.ContainsKey(treatmentModel.DiseaseName))
                 {
-                    List<string> temp = this._organizedTreatments[treatmentModel.DiseaseName];
-                    temp.Add(treatmentModel.Description);
-                    this._organizedTreatments[treatmentModel.DiseaseName] = temp;
+                    this._organizedTreatments[treatmentModel.DiseaseName].Add(treatmentModel.Description);
                 }
                 else
                 {
