@@ -29,9 +29,9 @@ namespace MyMedicineApp.ViewModels
                 // A null answer, or text that does not parse as a number, leaves the current
                 // rating unchanged.
                 if (value != null)
-                    if (double.TryParse(value.AnswerText, out double pReadings))
+                    if (double.TryParse(value.AnswerText, out double parsedRating))
                     {
-                        Rating.Value = pReadings;
+                        Rating.Value = parsedRating;
                     }
             }
         }

@@ -174,12 +174,12 @@ namespace MyMedicineApp.Views
             {
                 // Each sentence span is also kept in Spans, so it can be highlighted on its own
                 // while it is read aloud.
-                var fs = new Span { Text = sentence.Trim() };
+                var sentenceSpan = new Span { Text = sentence.Trim() };
                 
                 // Spans only grows; every label built here, including bullets and section headers
                 // but not table cells, adds its sentences to the reading order.
-                Spans.Add(fs);
-                formattedString.Spans.Add(fs);
+                Spans.Add(sentenceSpan);
+                formattedString.Spans.Add(sentenceSpan);
                 
                 // Trim removed the space between sentences, so a separate span adds it back; it is
                 // not in Spans and so is never read or highlighted.

@@ -41,16 +41,16 @@ namespace MyMedicineApp.Views
                     Select(possibleAnswerView);
                 }
 
-                var tapRecoginzer = new TapGestureRecognizer
+                var tapRecognizer = new TapGestureRecognizer
                 {
                     NumberOfTapsRequired = 1
                 };
 
                 // Each answer view gets its own recognizer. Tapped passes that view as the sender,
                 // which the handler relies on.
-                tapRecoginzer.Tapped += TapGestureRecognizer_Tapped;
+                tapRecognizer.Tapped += TapGestureRecognizer_Tapped;
 
-                possibleAnswerView.GestureRecognizers.Add(tapRecoginzer);
+                possibleAnswerView.GestureRecognizers.Add(tapRecognizer);
 
                 multipleChoiceAnswerStackLayout.Children.Add(possibleAnswerView);
             }

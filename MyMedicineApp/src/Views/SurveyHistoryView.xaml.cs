@@ -45,9 +45,9 @@ namespace MyMedicineApp.Views
         private void UpdateUI()
         {
 
-            foreach (CompletedSurveyModel updatedSurvey in ViewModel.PartialSurveyModels)
+            foreach (CompletedSurveyModel completedSurveyModel in ViewModel.PartialSurveyModels)
             {
-                surveyHistoryStackLayout.Children.Add(new SurveyEntryView(updatedSurvey));
+                surveyHistoryStackLayout.Children.Add(new SurveyEntryView(completedSurveyModel));
             }
             // With no completed surveys, an empty-state message and a button to the survey list
             // are shown instead.
